@@ -1,0 +1,10 @@
+using System.Windows;
+using System.Windows.Controls;
+
+
+namespace LanteLor.Pages
+{
+    class datagridbutton
+    {
+    }
+}

@@ -46,6 +46,7 @@ namespace LanteLor.Pages
 
         private void btnMinimize_Click(object sender, RoutedEventArgs e)
         {
+            Application.Current.MainWindow.WindowState = WindowState.Minimized;
         }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)

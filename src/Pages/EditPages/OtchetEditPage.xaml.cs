@@ -57,7 +57,7 @@ namespace LanteLor.Pages.EditPages
 
         private void BtnBack_Click(object sender, RoutedEventArgs e)
         {
-            
+            NavigationService.GoBack();
         }
     }
 }

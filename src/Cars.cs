@@ -1,0 +1,6 @@
+namespace LanteLor
+{
+    public partial class Cars
+    {
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LanteLor.Pages;
+using Xunit;
+
+namespace LanteLor.Tests
+{
+    /// <summary>
+    /// The jobs' data layer, through the program's own classes as the pages join them.
+    /// </summary>
+    [Collection("Database")]
+    public class DataLayerTests
+    {
+        [DatabaseFact]
+        public void OrderPageShowsThePriceOfTheChosenRoute()
+        {
+            var route = new Marshruts { name = "Москва — Тула", dalnost = 180, dni = 1, price = 4500 };
+            GruzEntities.GetContext().Marshruts.Add(route);
+            GruzEntities.GetContext().SaveChanges();
+
+            var model = new ViewModel();
+            model.SelectedRouteId = route.id;
+            Assert.Equal(4500, model.Sum);
+
+            model.SelectedRouteId = -1;
+            Assert.Equal(0, model.Sum);
+        }
+
+        [DatabaseFact]
+        public void StaffAccountFromTheSchemaLogsInAsStaff()
+        {
+            // The query of AuthPage.BtnAuth_Click.
+            AuthUser authUser = Appdata.db.AuthUser.FirstOrDefault(p => p.login == "admin" && p.password == "admin");
+            Assert.NotNull(authUser);
+            Assert.Equal(2, authUser.role);
+
+            Assert.Null(Appdata.db.AuthUser.FirstOrDefault(p => p.login == "admin" && p.password == "wrong"));
+        }
+
+        [DatabaseFact]
+        public void JobReadsBackTheNamesZakazPageShows()
+        {
+            var (route, driver, customer) = AddRouteDriverCustomer("Казань — Самара", "Петров", "Сидоров");
+            var job = new Rabota
+            {
+                idmarshrut = route.id,
+                iddriver = driver.id,
+                userid = customer.id,
+                dateotrp = new DateTime(2026, 3, 1),
+                datevozvrt = new DateTime(2026, 3, 5),
+                summa = 7000,
+                OrderID = 12
+            };
+            using (var context = new GruzEntities())
+            {
+                context.Rabota.Add(job);
+                context.SaveChanges();
+            }
+
+            using (var context = new GruzEntities())
+            {
+                Rabota saved = context.Rabota.Single(r => r.id == job.id);
+                Assert.Equal("Казань — Самара", saved.Marshruts.name);
+                Assert.Equal("Петров", saved.Drivers.surname);
+                Assert.Equal("Сидоров Иван", saved.AuthUser.FullName);
+                Assert.Equal(new DateTime(2026, 3, 1), saved.dateotrp);
+            }
+        }
+
+        [DatabaseFact]
+        public void CabinetOrdersKeepTheirRouteAfterTheContextIsDisposed()
+        {
+            var (route, _, customer) = AddRouteDriverCustomer("Пермь — Уфа", "Орлов", "Белов");
+            GruzEntities.GetContext().Orders.Add(new Orders
+            {
+                AuthUserId = customer.id,
+                email = "belov@example.com",
+                marshrutId = route.id,
+                weight = 2,
+                carname = "Фермер",
+                date = new DateTime(2026, 4, 10),
+                sum = route.price
+            });
+            GruzEntities.GetContext().SaveChanges();
+
+            // As KabinetPage.LoadOrders reads them.
+            List<Orders> ordersForUser;
+            using (var dbContext = new GruzEntities())
+            {
+                ordersForUser = dbContext.Orders.Include("Marshruts").Where(o => o.AuthUserId == customer.id).ToList();
+            }
+            Assert.Equal("Пермь — Уфа", Assert.Single(ordersForUser).Marshruts.name);
+        }
+
+        [DatabaseFact]
+        public void HistorySearchFindsCyrillicTextInAnyCase()
+        {
+            var user = new AuthUser { SurName = "Кузнецова", Name = "Анна", login = "kuznetsova", password = "1", role = 2 };
+            GruzEntities.GetContext().HistoryOperation.Add(new HistoryOperation
+            {
+                AuthUser = user,
+                create_at = DateTime.Now,
+                operation = "Создана запись о водителе (7) этим пользователем (логин)kuznetsova"
+            });
+            GruzEntities.GetContext().SaveChanges();
+
+            Assert.Single(SearchHistory("создана запись о водителе (7)"));
+            Assert.Single(SearchHistory("КУЗНЕЦОВА"));
+            Assert.Empty(SearchHistory("Смирнова"));
+        }
+
+        /// <summary>The filter of HistoryPage.BtnSearch_Click.</summary>
+        private static List<HistoryOperation> SearchHistory(string text)
+        {
+            return GruzEntities.GetContext().HistoryOperation.Where(x =>
+                x.operation.ToLower().Contains(text.ToLower()) ||
+                x.AuthUser.SurName.ToLower().Contains(text.ToLower())).ToList();
+        }
+
+        private static (Marshruts, Drivers, AuthUser) AddRouteDriverCustomer(string routeName, string driverSurname, string customerSurname)
+        {
+            var route = new Marshruts { name = routeName, dalnost = 350, dni = 2, price = 7000 };
+            var driver = new Drivers { surname = driverSurname, name = "Пётр", patronymic = "Петрович", experience = 5 };
+            var customer = new AuthUser { SurName = customerSurname, Name = "Иван", login = customerSurname, password = "1", role = 1 };
+            GruzEntities context = GruzEntities.GetContext();
+            context.Marshruts.Add(route);
+            context.Drivers.Add(driver);
+            context.AuthUser.Add(customer);
+            context.SaveChanges();
+            return (route, driver, customer);
+        }
+    }
+}

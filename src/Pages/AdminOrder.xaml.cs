@@ -128,6 +128,11 @@ namespace LanteLor.Pages
             {
                 ListViewItem LVI = LV.SelectedItem as ListViewItem;
 
+                if (LVI == Homebtn)
+                {
+                    NavigationService.Navigate(new Uri("Pages/MenuPage.xaml", UriKind.Relative));
+                }
+
                 if (LVI == AdminOrderBtn)
                 {
                     NavigationService.Navigate(new Uri("Pages/AdminOrder.xaml", UriKind.Relative));

@@ -114,7 +114,10 @@ namespace LanteLor.Pages
             if (LV.SelectedItem != null)
             {
                 ListViewItem item = LV.SelectedItem as ListViewItem;
-                // Homebtn has no branch here, so choosing it only clears the selection.
+                if (item == Homebtn)
+                {
+                    NavigationService.Navigate(new Uri("Pages/MenuPage.xaml", UriKind.Relative));
+                }
                 if (item == AdminOrderBtn)
                 {
 

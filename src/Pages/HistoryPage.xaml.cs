@@ -21,9 +21,8 @@ namespace LanteLor.Pages
 
         private void BtnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // An empty box shows the full log. Text made only of spaces still goes through the
-            // filter.
-            if (string.IsNullOrEmpty(TbSearch.Text))
+            // A blank box, empty or only spaces, shows the full log.
+            if (string.IsNullOrWhiteSpace(TbSearch.Text))
             {
                 LVHistory.ItemsSource = GruzEntities.GetContext().HistoryOperation.ToList();
             }

@@ -83,6 +83,10 @@ namespace LanteLor.Pages
             {
                 ListViewItem item = LV.SelectedItem as ListViewItem;
 
+                if (item == Homebtn)
+                {
+                    NavigationService.Navigate(new Uri("Pages/UserMenuPage.xaml", UriKind.Relative));
+                }
                 if (item == VodBtn)
                 {
 
@@ -128,7 +132,8 @@ namespace LanteLor.Pages
         }
         private void BtnDelete_Click(object sender, RoutedEventArgs e)
         {
-            using (GruzEntities context = GruzEntities.GetContext())
+            // A context of its own: the shared one stays open for the other pages.
+            using (GruzEntities context = new GruzEntities())
             {
                 // Only the selected rows are deleted.
                 var orders = DGridZakaz.SelectedItems.Cast<Orders>().ToList();
@@ -138,7 +143,10 @@ namespace LanteLor.Pages
                     return;
                 }
 
-                context.Orders.RemoveRange(orders);
+                // The grid's orders came from LoadOrders' disposed context, so they are found again
+                // by id in this one.
+                var ids = orders.Select(o => o.id).ToList();
+                context.Orders.RemoveRange(context.Orders.Where(o => ids.Contains(o.id)));
                 context.SaveChanges();
                 MessageBox.Show("Вы успешно удалили записи!");
 

@@ -65,6 +65,10 @@ namespace LanteLor.Pages
             if (LV.SelectedItem != null)
             {
                 ListViewItem item = LV.SelectedItem as ListViewItem;
+                if (item == Homebtn)
+                {
+                    this.NavigationService.Navigate(new Uri("Pages/MenuPage.xaml", UriKind.Relative));
+                }
                 if (item == VodBtn)
                 {
                     this.NavigationService.Navigate(new Uri("Pages/ClientPage.xaml", UriKind.Relative));

@@ -59,6 +59,10 @@ namespace LanteLor.Pages
             if (LV.SelectedItem != null)
             {
                 ListViewItem item = LV.SelectedItem as ListViewItem;
+                if (item == Homebtn)
+                {
+                    this.NavigationService.Navigate(new Uri("Pages/UserMenuPage.xaml", UriKind.Relative));
+                }
                 if (item == VodBtn)
                 {
                     this.NavigationService.Navigate(new Uri("Pages/KabinetPage.xaml", UriKind.Relative));

@@ -86,6 +86,10 @@ namespace LanteLor.Pages
             if (LV.SelectedItem != null)
             {
                 var selectedItem = LV.SelectedItem as ListViewItem;
+                if (selectedItem == Homebtn)
+                {
+                    NavigationService.Navigate(new Uri("Pages/MenuPage.xaml", UriKind.Relative));
+                }
                 if (selectedItem == AdminOrderBtn)
                 {
                     NavigationService.Navigate(new Uri("Pages/AdminOrder.xaml", UriKind.Relative));
@@ -240,9 +244,9 @@ namespace LanteLor.Pages
             GruzEntities.GetContext().Rabota.RemoveRange(deletecl);
             GruzEntities.GetContext().SaveChanges();
             MessageBox.Show("Вы успешно удалили записи!");
-            // The full list is reloaded, so any date filter is dropped after a delete.
-            DGridZakaz.ItemsSource = GruzEntities.GetContext().Rabota.ToList();
-            CalculateSum();
+            // The list and the total are reloaded through the date filter still shown in the
+            // pickers; with no dates that is the whole table.
+            FilterButton_Click(sender, e);
         }
 
         private void ExcelBtn_Click(object sender, RoutedEventArgs e)

@@ -63,34 +63,32 @@ namespace LanteLor.Pages.EditPages
             _currentOperation.user_id = Appdata.CurrentUser.id;
             _currentOperation.create_at = DateTime.Now;
 
-            // An id of 0 means the record was never saved; only then is it added to the context,
-            // while edits are already tracked.
-            if (_currentZakaz.id == 0)
-            {
-                // For a new order the id is still 0 when the text is built, so the log records
-                // "(0)".
-                _currentOperation.operation = $"Оформлен заказ ({_currentZakaz.id})  этим пользователем (логин){Appdata.CurrentUser.login}";
-                GruzEntities.GetContext().Orders.Add(_currentZakaz);
-
-            }
-            else
-            {
-                _currentOperation.operation = $"Изменена запись о оформленном заказе ({_currentZakaz.id}) этим пользователем (логин){Appdata.CurrentUser.login}";
-            }
-            // The log entry and the order change are written in one SaveChanges.
             try
             {
+                // An id of 0 means the record was never saved; only then is it added to the
+                // context and saved first, so that the log text carries the id it gets, while
+                // edits are already tracked.
+                if (_currentZakaz.id == 0)
+                {
+                    GruzEntities.GetContext().Orders.Add(_currentZakaz);
+                    GruzEntities.GetContext().SaveChanges();
+                    _currentOperation.operation = $"Оформлен заказ ({_currentZakaz.id})  этим пользователем (логин){Appdata.CurrentUser.login}";
+                }
+                else
+                {
+                    _currentOperation.operation = $"Изменена запись о оформленном заказе ({_currentZakaz.id}) этим пользователем (логин){Appdata.CurrentUser.login}";
+                }
+                // The log entry is written with the change of an existing order.
                 GruzEntities.GetContext().HistoryOperation.Add(_currentOperation);
                 GruzEntities.GetContext().SaveChanges();
             }
             catch (Exception ex)
             {
+                // The page stays, so the user can correct the data and save again.
                 MessageBox.Show(ex.Message.ToString());
+                return;
             }
 
-
-            // This runs even after an exception is shown above, and navigation goes back either
-            // way.
             MessageBox.Show("Вы успешно добавили/изменили данные");
             NavigationService.GoBack();
         }

@@ -41,29 +41,31 @@ namespace LanteLor.Pages.EditPages
             _currentOperation.user_id = Appdata.CurrentUser.id;
             _currentOperation.create_at = DateTime.Now;
 
-            // An id of 0 marks an unsaved driver, which is added once; existing drivers are
-            // already tracked by the shared context.
-            if (_currentClient.id == 0)
-            {
-                // At this point a new driver's id is still 0, so the log text shows "(0)".
-                _currentOperation.operation = $"Создана запись о водителе ({_currentClient.id})  этим пользователем (логин){Appdata.CurrentUser.login}";
-                GruzEntities.GetContext().Drivers.Add(_currentClient);
-            }
-            else
-            {
-                _currentOperation.operation = $"Изменена запись о водителе ({_currentClient.id}) этим пользователем (логин){Appdata.CurrentUser.login}";
-            }
             try
             {
-                // The change and its log entry are saved together by one SaveChanges call.
+                // An id of 0 marks an unsaved driver, which is added and saved first, so that the
+                // log text carries the id it gets; existing drivers are already tracked by the
+                // shared context.
+                if (_currentClient.id == 0)
+                {
+                    GruzEntities.GetContext().Drivers.Add(_currentClient);
+                    GruzEntities.GetContext().SaveChanges();
+                    _currentOperation.operation = $"Создана запись о водителе ({_currentClient.id})  этим пользователем (логин){Appdata.CurrentUser.login}";
+                }
+                else
+                {
+                    _currentOperation.operation = $"Изменена запись о водителе ({_currentClient.id}) этим пользователем (логин){Appdata.CurrentUser.login}";
+                }
+                // The log entry is saved with the change of an existing driver.
                 GruzEntities.GetContext().HistoryOperation.Add(_currentOperation);
                 GruzEntities.GetContext().SaveChanges();
             }
             catch (Exception ex)
             {
+                // The page stays, so the user can correct the data and save again.
                 MessageBox.Show(ex.Message.ToString());
+                return;
             }
-            // Shown even when saving failed, because the catch above does not return.
             MessageBox.Show("Вы успешно добавили/изменили данные");
             NavigationService.GoBack();
         }

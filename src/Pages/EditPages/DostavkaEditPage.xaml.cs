@@ -61,9 +61,10 @@ namespace LanteLor.Pages.EditPages
             }
             catch (Exception ex)
             {
+                // The page stays, so the user can correct the data and save again.
                 MessageBox.Show(ex.Message.ToString());
+                return;
             }
-            // Reached even after an error is shown, since the catch does not return.
             MessageBox.Show("Вы успешно добавили/изменили данные");
             NavigationService.GoBack();
         }

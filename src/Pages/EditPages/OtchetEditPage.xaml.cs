@@ -48,7 +48,9 @@ namespace LanteLor.Pages.EditPages
             }
             catch (Exception s)
             {
+                // The page stays, so the user can correct the data and save again.
                 MessageBox.Show(s.Message.ToString());
+                return;
             }
             MessageBox.Show("Вы успешно добавили/изменили данные");
             NavigationService.GoBack();

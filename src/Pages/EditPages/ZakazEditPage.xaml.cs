@@ -58,27 +58,29 @@ namespace LanteLor.Pages.EditPages
             // The history entry records who made the change and the local time of the save.
             _currentOperation.user_id = Appdata.CurrentUser.id;
             _currentOperation.create_at = DateTime.Now;
-            if (_currentZakaz.id == 0)
-            {
-                GruzEntities.GetContext().Rabota.Add(_currentZakaz);
-                // In this branch the id is always 0, because the branch runs only when the id is
-                // 0.
-                _currentOperation.operation = String.Format("Создана запись о проделанной работе ({0})  этим пользователем (логин){1}",_currentZakaz.id, Appdata.CurrentUser.login);
-            }
-            else
-            {
-                _currentOperation.operation = String.Format( "Изменена запись о проделанной работе ({0}) этим пользователем (логин){1}", _currentZakaz.id, Appdata.CurrentUser.login);
-            }
             try
             {
-                // The history entry is queued on the same context as the job record, so one
-                // SaveChanges call writes both.
+                // A new job is saved first, so that the history entry carries the id it gets.
+                if (_currentZakaz.id == 0)
+                {
+                    GruzEntities.GetContext().Rabota.Add(_currentZakaz);
+                    GruzEntities.GetContext().SaveChanges();
+                    _currentOperation.operation = String.Format("Создана запись о проделанной работе ({0})  этим пользователем (логин){1}",_currentZakaz.id, Appdata.CurrentUser.login);
+                }
+                else
+                {
+                    _currentOperation.operation = String.Format( "Изменена запись о проделанной работе ({0}) этим пользователем (логин){1}", _currentZakaz.id, Appdata.CurrentUser.login);
+                }
+                // The history entry is queued on the same context as the job record, so for an
+                // edited job one SaveChanges call writes both.
                 GruzEntities.GetContext().HistoryOperation.Add(_currentOperation);
                 GruzEntities.GetContext().SaveChanges();
             }
             catch (Exception s)
             {
+                // The page stays, so the user can correct the data and save again.
                 MessageBox.Show(s.Message.ToString());
+                return;
             }
             MessageBox.Show("Вы успешно добавили/изменили данные");
             NavigationService.GoBack();

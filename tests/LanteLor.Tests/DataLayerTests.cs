@@ -39,6 +39,86 @@ namespace LanteLor.Tests
         }
 
         [DatabaseFact]
+        public void RegisteredCustomerTakesTheLoginAndLogsInAsCustomer()
+        {
+            // As RegPage.BtnReg_Click checks and saves.
+            Assert.Equal(0, Appdata.db.AuthUser.Count(x => x.login == "petrova"));
+            Appdata.db.AuthUser.Add(new AuthUser { SurName = "Петрова", Name = "Ольга", login = "petrova", password = "secret", role = 1 });
+            Appdata.db.SaveChanges();
+
+            Assert.True(Appdata.db.AuthUser.Count(x => x.login == "petrova") > 0);
+            using (var context = new GruzEntities())
+            {
+                AuthUser authUser = context.AuthUser.FirstOrDefault(p => p.login == "petrova" && p.password == "secret");
+                Assert.Equal(1, authUser.role);
+                Assert.Equal("Петрова Ольга", authUser.FullName);
+            }
+        }
+
+        [DatabaseFact]
+        public void SendingAnOrderToADriverMakesItAJobAndRemovesTheOrder()
+        {
+            var (route, driver, customer) = AddRouteDriverCustomer("Омск — Томск", "Зайцев", "Волков");
+            var order = new Orders { AuthUserId = customer.id, email = "volkov@example.com", marshrutId = route.id, weight = 3, carname = "Грузовик", date = new DateTime(2026, 5, 20), sum = route.price };
+            GruzEntities.GetContext().Orders.Add(order);
+            GruzEntities.GetContext().SaveChanges();
+
+            // The steps of AdminOrder.BtnReady_Click: the job keeps the order's id, then the order goes.
+            using (var context = new GruzEntities())
+            {
+                context.Rabota.Add(new Rabota { idmarshrut = order.marshrutId, iddriver = driver.id, datevozvrt = order.date, dateotrp = new DateTime(2026, 5, 18), userid = order.AuthUserId, summa = order.sum, OrderID = order.id });
+                Assert.True(context.SaveChanges() > 0);
+                context.Orders.Remove(context.Orders.Find(order.id));
+                Assert.True(context.SaveChanges() > 0);
+            }
+
+            using (var context = new GruzEntities())
+            {
+                Assert.Null(context.Orders.Find(order.id));
+                Rabota job = context.Rabota.Single(r => r.OrderID == order.id);
+                Assert.Equal("Зайцев", job.Drivers.surname);
+                Assert.Equal(new DateTime(2026, 5, 18), job.dateotrp);
+            }
+        }
+
+        [DatabaseFact]
+        public void DeletingARouteTakesItsOrdersAndJobsAlong()
+        {
+            var (route, driver, customer) = AddRouteDriverCustomer("Тверь — Клин", "Соколов", "Лебедев");
+            GruzEntities context = GruzEntities.GetContext();
+            context.Orders.Add(new Orders { AuthUserId = customer.id, email = "lebedev@example.com", marshrutId = route.id, weight = 1, carname = "Газель", date = new DateTime(2026, 6, 1), sum = route.price });
+            context.Rabota.Add(new Rabota { idmarshrut = route.id, iddriver = driver.id, userid = customer.id, dateotrp = new DateTime(2026, 6, 2), datevozvrt = new DateTime(2026, 6, 3), summa = route.price });
+            context.SaveChanges();
+
+            // As DostavkaPage.BtnDelete_Click removes the selected routes.
+            context.Marshruts.RemoveRange(new[] { route });
+            context.SaveChanges();
+
+            using (var fresh = new GruzEntities())
+            {
+                Assert.Empty(fresh.Orders.Where(o => o.marshrutId == route.id).ToList());
+                Assert.Empty(fresh.Rabota.Where(r => r.idmarshrut == route.id).ToList());
+            }
+        }
+
+        [DatabaseFact]
+        public void ReportIsSavedAndEditedAsOtchetEditPageDoes()
+        {
+            var report = new Otchet { month = "Март", summa = 125000 };
+            GruzEntities.GetContext().Otchet.Add(report);
+            GruzEntities.GetContext().SaveChanges();
+            report.summa = 130000;
+            GruzEntities.GetContext().SaveChanges();
+
+            using (var context = new GruzEntities())
+            {
+                Otchet saved = context.Otchet.Single(o => o.id == report.id);
+                Assert.Equal("Март", saved.month);
+                Assert.Equal(130000, saved.summa);
+            }
+        }
+
+        [DatabaseFact]
         public void JobReadsBackTheNamesZakazPageShows()
         {
             var (route, driver, customer) = AddRouteDriverCustomer("Казань — Самара", "Петров", "Сидоров");

@@ -253,5 +253,10 @@ namespace LanteLor.Pages
         {
             ExportToExcel();
         }
+
+        private void OtchetBtn_Click(object sender, RoutedEventArgs e)
+        {
+            NavigationService.Navigate(new OtchetEditPage());
+        }
     }
 }

@@ -62,7 +62,8 @@ CREATE TABLE IF NOT EXISTS Otchet (
     summa INTEGER
 );
 
--- Registration makes only customers (role 1): the staff account (role 2).
+-- Registration makes only customers (role 1): the staff account (role 2). Its password is hashed
+-- at its first login (AuthPage).
 INSERT INTO AuthUser (SurName, Name, login, password, role)
 SELECT 'Администратор', 'Админ', 'admin', 'admin', 2
 WHERE NOT EXISTS (SELECT 1 FROM AuthUser WHERE login = 'admin');

@@ -199,8 +199,8 @@ namespace LanteLor.Pages
                             {
                                 idmarshrut = _idMarsh,
                                 iddriver = _diriverId,
-                                datevozvrt = _dateOfOdd,
-                                dateotrp = SelectedDateVozvrt,
+                                datevozvrt = SelectedDateVozvrt,
+                                dateotrp = _dateOfOdd,
                                 userid = _AuthUserId,
                                 summa = _summa,
                                 OrderID = _idOrders

@@ -21,9 +21,15 @@ namespace LanteLor.Pages
 
         private void BtnAuth_Click(object sender, RoutedEventArgs e)
         {
-            AuthUser authUser = Appdata.db.AuthUser.FirstOrDefault(p => p.login == TbLogin.Text && p.password == PbPassword.Password);
+            AuthUser authUser = Appdata.db.AuthUser.Where(p => p.login == TbLogin.Text).AsEnumerable().FirstOrDefault(p => PasswordHasher.Verify(PbPassword.Password, p.password));
             if (authUser != null)
             {
+                // A password saved before passwords were hashed is hashed at this login.
+                if (authUser.password == PbPassword.Password)
+                {
+                    authUser.password = PasswordHasher.Hash(PbPassword.Password);
+                    Appdata.db.SaveChanges();
+                }
                 Appdata.CurrentUser = authUser;
                 int currentUserId = authUser.id;
                 (Application.Current as App).AuthUserId = authUser.id;

@@ -29,11 +29,12 @@ namespace LanteLor.Pages
         public List<Cars> Carsbox { get; set; }
         private void bindcombo()
         {
-            GruzEntities sol = new GruzEntities();
-            List<Marshruts> combo = sol.Marshruts.ToList();
-            Marsh = combo;
-            DataContext = Marsh;
-           
+            using (GruzEntities sol = new GruzEntities())
+            {
+                List<Marshruts> combo = sol.Marshruts.ToList();
+                Marsh = combo;
+                DataContext = Marsh;
+            }
         }
         public OrderPage(Orders or)
         {

@@ -59,7 +59,7 @@ namespace LanteLor.Pages
                         SurName = TbSurName.Text,
                         Name = TbName.Text,
                         login = TbLogin.Text,
-                        password = PbPassword.Password,
+                        password = PasswordHasher.Hash(PbPassword.Password),
                         role = 1
                     };
                     Appdata.db.AuthUser.Add(authUser);

@@ -30,12 +30,15 @@ namespace LanteLor.Tests
         [DatabaseFact]
         public void StaffAccountFromTheSchemaLogsInAsStaff()
         {
-            // The query of AuthPage.BtnAuth_Click.
-            AuthUser authUser = Appdata.db.AuthUser.FirstOrDefault(p => p.login == "admin" && p.password == "admin");
+            AuthUser authUser = LogIn("admin", "admin");
             Assert.NotNull(authUser);
             Assert.Equal(2, authUser.role);
 
-            Assert.Null(Appdata.db.AuthUser.FirstOrDefault(p => p.login == "admin" && p.password == "wrong"));
+            // The schema's password, saved as typed, is hashed at that first login and still fits.
+            using (var context = new GruzEntities())
+                Assert.NotEqual("admin", context.AuthUser.Single(p => p.login == "admin").password);
+            Assert.NotNull(LogIn("admin", "admin"));
+            Assert.Null(LogIn("admin", "wrong"));
         }
 
         [DatabaseFact]
@@ -43,16 +46,16 @@ namespace LanteLor.Tests
         {
             // As RegPage.BtnReg_Click checks and saves.
             Assert.Equal(0, Appdata.db.AuthUser.Count(x => x.login == "petrova"));
-            Appdata.db.AuthUser.Add(new AuthUser { SurName = "Петрова", Name = "Ольга", login = "petrova", password = "secret", role = 1 });
+            Appdata.db.AuthUser.Add(new AuthUser { SurName = "Петрова", Name = "Ольга", login = "petrova", password = PasswordHasher.Hash("secret"), role = 1 });
             Appdata.db.SaveChanges();
 
             Assert.True(Appdata.db.AuthUser.Count(x => x.login == "petrova") > 0);
             using (var context = new GruzEntities())
-            {
-                AuthUser authUser = context.AuthUser.FirstOrDefault(p => p.login == "petrova" && p.password == "secret");
-                Assert.Equal(1, authUser.role);
-                Assert.Equal("Петрова Ольга", authUser.FullName);
-            }
+                Assert.DoesNotContain("secret", context.AuthUser.Single(p => p.login == "petrova").password);
+            AuthUser authUser = LogIn("petrova", "secret");
+            Assert.Equal(1, authUser.role);
+            Assert.Equal("Петрова Ольга", authUser.FullName);
+            Assert.Null(LogIn("petrova", "Secret"));
         }
 
         [DatabaseFact]
@@ -63,10 +66,11 @@ namespace LanteLor.Tests
             GruzEntities.GetContext().Orders.Add(order);
             GruzEntities.GetContext().SaveChanges();
 
-            // The steps of AdminOrder.BtnReady_Click: the job keeps the order's id, then the order goes.
+            // The steps of AdminOrder.BtnReady_Click: the job leaves on the order's date and comes
+            // back on the date picked with the driver; it keeps the order's id, then the order goes.
             using (var context = new GruzEntities())
             {
-                context.Rabota.Add(new Rabota { idmarshrut = order.marshrutId, iddriver = driver.id, datevozvrt = order.date, dateotrp = new DateTime(2026, 5, 18), userid = order.AuthUserId, summa = order.sum, OrderID = order.id });
+                context.Rabota.Add(new Rabota { idmarshrut = order.marshrutId, iddriver = driver.id, datevozvrt = new DateTime(2026, 5, 25), dateotrp = order.date, userid = order.AuthUserId, summa = order.sum, OrderID = order.id });
                 Assert.True(context.SaveChanges() > 0);
                 context.Orders.Remove(context.Orders.Find(order.id));
                 Assert.True(context.SaveChanges() > 0);
@@ -77,7 +81,8 @@ namespace LanteLor.Tests
                 Assert.Null(context.Orders.Find(order.id));
                 Rabota job = context.Rabota.Single(r => r.OrderID == order.id);
                 Assert.Equal("Зайцев", job.Drivers.surname);
-                Assert.Equal(new DateTime(2026, 5, 18), job.dateotrp);
+                Assert.Equal(new DateTime(2026, 5, 20), job.dateotrp);
+                Assert.Equal(new DateTime(2026, 5, 25), job.datevozvrt);
             }
         }
 
@@ -171,6 +176,39 @@ namespace LanteLor.Tests
                 ordersForUser = dbContext.Orders.Include("Marshruts").Where(o => o.AuthUserId == customer.id).ToList();
             }
             Assert.Equal("Пермь — Уфа", Assert.Single(ordersForUser).Marshruts.name);
+
+            // As KabinetPage.BtnDelete_Click deletes the selected ones, found again by id in a
+            // context of its own; the shared context stays open for the other pages.
+            using (var context = new GruzEntities())
+            {
+                var ids = ordersForUser.Select(o => o.id).ToList();
+                context.Orders.RemoveRange(context.Orders.Where(o => ids.Contains(o.id)));
+                context.SaveChanges();
+            }
+            Assert.Empty(GruzEntities.GetContext().Orders.Where(o => o.AuthUserId == customer.id).ToList());
+        }
+
+        [DatabaseFact]
+        public void FailedSaveOfAnEditPageBreaksNoLaterSave()
+        {
+            var (route, _, customer) = AddRouteDriverCustomer("Курск — Орёл", "Титов", "Фомин");
+            GruzEntities context = GruzEntities.GetContext();
+            var order = new Orders { AuthUserId = customer.id + 1000, email = "fomin@example.com", marshrutId = route.id, weight = 1, carname = "Газель", date = new DateTime(2026, 7, 1), sum = route.price };
+
+            // As AdminOrderEdit.BtnSave_Click: the save fails, and its catch takes the order back out,
+            // with the log entry that was not yet added.
+            context.Orders.Add(order);
+            Assert.ThrowsAny<Exception>(() => context.SaveChanges());
+            context.Entry(order).State = System.Data.Entity.EntityState.Detached;
+            context.Entry(new HistoryOperation()).State = System.Data.Entity.EntityState.Detached;
+
+            // Another page's save goes through, and so does the corrected order saved again.
+            context.Otchet.Add(new Otchet { month = "Июль", summa = 1 });
+            context.SaveChanges();
+            order.AuthUserId = customer.id;
+            context.Orders.Add(order);
+            context.SaveChanges();
+            Assert.NotEqual(0, order.id);
         }
 
         [DatabaseFact]
@@ -188,6 +226,18 @@ namespace LanteLor.Tests
             Assert.Single(SearchHistory("создана запись о водителе (7)"));
             Assert.Single(SearchHistory("КУЗНЕЦОВА"));
             Assert.Empty(SearchHistory("Смирнова"));
+        }
+
+        /// <summary>The steps of AuthPage.BtnAuth_Click.</summary>
+        private static AuthUser LogIn(string login, string password)
+        {
+            AuthUser authUser = Appdata.db.AuthUser.Where(p => p.login == login).AsEnumerable().FirstOrDefault(p => PasswordHasher.Verify(password, p.password));
+            if (authUser != null && authUser.password == password)
+            {
+                authUser.password = PasswordHasher.Hash(password);
+                Appdata.db.SaveChanges();
+            }
+            return authUser;
         }
 
         /// <summary>The filter of HistoryPage.BtnSearch_Click.</summary>

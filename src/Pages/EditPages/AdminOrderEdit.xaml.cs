@@ -1,5 +1,6 @@
 using OfficeOpenXml.Table;
 using System;
+using System.Data.Entity;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -84,7 +85,11 @@ namespace LanteLor.Pages.EditPages
             }
             catch (Exception ex)
             {
-                // The page stays, so the user can correct the data and save again.
+                // The page stays, so the user can correct the data and save again. What this save
+                // added is taken back out of the shared context, so that it breaks no later save.
+                if (_currentZakaz.id == 0)
+                    GruzEntities.GetContext().Entry(_currentZakaz).State = EntityState.Detached;
+                GruzEntities.GetContext().Entry(_currentOperation).State = EntityState.Detached;
                 MessageBox.Show(ex.Message.ToString());
                 return;
             }

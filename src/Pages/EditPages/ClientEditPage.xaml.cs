@@ -1,4 +1,5 @@
 using System;
+using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
@@ -62,7 +63,11 @@ namespace LanteLor.Pages.EditPages
             }
             catch (Exception ex)
             {
-                // The page stays, so the user can correct the data and save again.
+                // The page stays, so the user can correct the data and save again. What this save
+                // added is taken back out of the shared context, so that it breaks no later save.
+                if (_currentClient.id == 0)
+                    GruzEntities.GetContext().Entry(_currentClient).State = EntityState.Detached;
+                GruzEntities.GetContext().Entry(_currentOperation).State = EntityState.Detached;
                 MessageBox.Show(ex.Message.ToString());
                 return;
             }

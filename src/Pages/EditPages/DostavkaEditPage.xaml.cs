@@ -1,4 +1,5 @@
 using System;
+using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
@@ -61,7 +62,11 @@ namespace LanteLor.Pages.EditPages
             }
             catch (Exception ex)
             {
-                // The page stays, so the user can correct the data and save again.
+                // The page stays, so the user can correct the data and save again. What this save
+                // added is taken back out of the shared context, so that it breaks no later save.
+                if (_currentDostavka.id == 0)
+                    GruzEntities.GetContext().Entry(_currentDostavka).State = EntityState.Detached;
+                GruzEntities.GetContext().Entry(_currentOperation).State = EntityState.Detached;
                 MessageBox.Show(ex.Message.ToString());
                 return;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
@@ -48,7 +49,10 @@ namespace LanteLor.Pages.EditPages
             }
             catch (Exception s)
             {
-                // The page stays, so the user can correct the data and save again.
+                // The page stays, so the user can correct the data and save again. What this save
+                // added is taken back out of the shared context, so that it breaks no later save.
+                if (_currentOtchet.id == 0)
+                    GruzEntities.GetContext().Entry(_currentOtchet).State = EntityState.Detached;
                 MessageBox.Show(s.Message.ToString());
                 return;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Data.Entity;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -78,7 +79,11 @@ namespace LanteLor.Pages.EditPages
             }
             catch (Exception s)
             {
-                // The page stays, so the user can correct the data and save again.
+                // The page stays, so the user can correct the data and save again. What this save
+                // added is taken back out of the shared context, so that it breaks no later save.
+                if (_currentZakaz.id == 0)
+                    GruzEntities.GetContext().Entry(_currentZakaz).State = EntityState.Detached;
+                GruzEntities.GetContext().Entry(_currentOperation).State = EntityState.Detached;
                 MessageBox.Show(s.Message.ToString());
                 return;
             }

@@ -184,32 +184,25 @@ namespace LanteLor.Pages
                 
                 {
                     
-                    int _AuthUserId = SelectedOrder.AuthUserId;
-                    int _diriverId = SelectedDriver.id;
-                    int _idOrders = SelectedOrder.id;
-                    int _idMarsh = SelectedOrder.marshrutId;
-                    DateTime _dateOfOdd = SelectedOrder.date;
-                    int _summa = SelectedOrder.sum;
-
                     try
                     {
                         using (var context = new GruzEntities())
                         {
                             Rabota newOrder = new Rabota
                             {
-                                idmarshrut = _idMarsh,
-                                iddriver = _diriverId,
+                                idmarshrut = SelectedOrder.marshrutId,
+                                iddriver = SelectedDriver.id,
                                 datevozvrt = SelectedDateVozvrt,
-                                dateotrp = _dateOfOdd,
-                                userid = _AuthUserId,
-                                summa = _summa,
-                                OrderID = _idOrders
+                                dateotrp = SelectedOrder.date,
+                                userid = SelectedOrder.AuthUserId,
+                                summa = SelectedOrder.sum,
+                                OrderID = SelectedOrder.id
                                
                             };
                             context.Rabota.Add(newOrder);
                             if (context.SaveChanges() > 0)
                             {
-                                MessageBox.Show($"Отправка заказа {_idOrders} в Rabota");
+                                MessageBox.Show($"Отправка заказа {SelectedOrder.id} в Rabota");
                                 var orderForDelete = context.Orders.Find(SelectedOrder.id);
                                 
                                 if (orderForDelete != null)

@@ -31,7 +31,6 @@ namespace LanteLor.Pages
                     Appdata.db.SaveChanges();
                 }
                 Appdata.CurrentUser = authUser;
-                int currentUserId = authUser.id;
                 (Application.Current as App).AuthUserId = authUser.id;
                 
                 if (authUser.role == 1)

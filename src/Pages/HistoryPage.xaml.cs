@@ -15,8 +15,7 @@ namespace LanteLor.Pages
         public HistoryPage()
         {
             InitializeComponent();
-            var history1 = GruzEntities.GetContext().HistoryOperation.ToList();
-            LVHistory.ItemsSource = history1;
+            LVHistory.ItemsSource = GruzEntities.GetContext().HistoryOperation.ToList();
         }
 
         private void BtnSearch_Click(object sender, RoutedEventArgs e)

@@ -14,8 +14,7 @@ namespace LanteLor.Pages
         {
             InitializeComponent();
 
-            var Marshruts = GruzEntities.GetContext().Marshruts.ToList();
-            DocItemControl.ItemsSource = Marshruts;
+            DocItemControl.ItemsSource = GruzEntities.GetContext().Marshruts.ToList();
         }
 
 

@@ -25,17 +25,13 @@ namespace LanteLor.Pages
             // The id comes from the hidden text box bound OneTime to Appdata.CurrentUser.id.
             // Non-numeric text throws here.
             int currentUserId = Convert.ToInt32(GetCurrentUserId.Text);
-            // The user is reloaded from the database. The display name is built as surname, a
-            // space, then first name.
+            // The user is reloaded from the database. The display name is the user's FullName:
+            // surname, a space, then first name.
             var currentUser = Appdata.db.AuthUser.FirstOrDefault(u => u.id == currentUserId);
             if (currentUser != null)
             {
                 Appdata.CurrentUser = currentUser;
-                var surname = currentUser.SurName;
-                var firstname = currentUser.Name;
-                var fullName = surname + " " + firstname;
-
-                (Application.Current as App).FullName = fullName;
+                (Application.Current as App).FullName = currentUser.FullName;
             }
 
             // If the lookup found nothing, the earlier CurrentUser stays as the DataContext.

@@ -31,8 +31,7 @@ namespace LanteLor.Pages
         {
             using (GruzEntities sol = new GruzEntities())
             {
-                List<Marshruts> combo = sol.Marshruts.ToList();
-                Marsh = combo;
+                Marsh = sol.Marshruts.ToList();
                 DataContext = Marsh;
             }
         }
@@ -92,8 +91,8 @@ namespace LanteLor.Pages
                         {
                             AuthUserId = Convert.ToInt32(userId),
                             email = userEmail,
-                            marshrutId = (int)SelectedMarshrutName, 
-                            weight = Convert.ToInt32(orderwe), 
+                            marshrutId = selectedMarshrutId, 
+                            weight = orderwe, 
                             carname = cars,
                             date = selectedDate.Value, 
                             sum = expenses.price 

@@ -20,8 +20,7 @@ namespace LanteLor.Pages
         }
         private void TbSurName_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            string txt = e.Text;
-            foreach (char ch in txt)
+            foreach (char ch in e.Text)
             {
                 if (!char.IsLetter(ch))
                 {
@@ -32,8 +31,7 @@ namespace LanteLor.Pages
         }
         private void TbName_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            string txt = e.Text;
-            foreach (char ch in txt)
+            foreach (char ch in e.Text)
             {
                 if (!char.IsLetter(ch))
                 {

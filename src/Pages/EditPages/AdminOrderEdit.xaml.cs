@@ -90,7 +90,7 @@ namespace LanteLor.Pages.EditPages
                 if (_currentZakaz.id == 0)
                     GruzEntities.GetContext().Entry(_currentZakaz).State = EntityState.Detached;
                 GruzEntities.GetContext().Entry(_currentOperation).State = EntityState.Detached;
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
                 return;
             }
 

@@ -68,7 +68,7 @@ namespace LanteLor.Pages.EditPages
                 if (_currentClient.id == 0)
                     GruzEntities.GetContext().Entry(_currentClient).State = EntityState.Detached;
                 GruzEntities.GetContext().Entry(_currentOperation).State = EntityState.Detached;
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
                 return;
             }
             MessageBox.Show("Вы успешно добавили/изменили данные");

@@ -67,7 +67,7 @@ namespace LanteLor.Pages.EditPages
                 if (_currentDostavka.id == 0)
                     GruzEntities.GetContext().Entry(_currentDostavka).State = EntityState.Detached;
                 GruzEntities.GetContext().Entry(_currentOperation).State = EntityState.Detached;
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
                 return;
             }
             MessageBox.Show("Вы успешно добавили/изменили данные");

@@ -53,7 +53,7 @@ namespace LanteLor.Pages.EditPages
                 // added is taken back out of the shared context, so that it breaks no later save.
                 if (_currentOtchet.id == 0)
                     GruzEntities.GetContext().Entry(_currentOtchet).State = EntityState.Detached;
-                MessageBox.Show(s.Message.ToString());
+                MessageBox.Show(s.Message);
                 return;
             }
             MessageBox.Show("Вы успешно добавили/изменили данные");

@@ -84,7 +84,7 @@ namespace LanteLor.Pages.EditPages
                 if (_currentZakaz.id == 0)
                     GruzEntities.GetContext().Entry(_currentZakaz).State = EntityState.Detached;
                 GruzEntities.GetContext().Entry(_currentOperation).State = EntityState.Detached;
-                MessageBox.Show(s.Message.ToString());
+                MessageBox.Show(s.Message);
                 return;
             }
             MessageBox.Show("Вы успешно добавили/изменили данные");

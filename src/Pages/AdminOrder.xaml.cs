@@ -28,7 +28,7 @@ namespace LanteLor.Pages
 
         private DateTime _selectedDateVozvrt;
 
-        private List<LanteLor.Orders> Order;
+        private List<LanteLor.Orders> _orders;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -41,8 +41,8 @@ namespace LanteLor.Pages
         {
             InitializeComponent();
 
-            Order = GruzEntities.GetContext().Orders.ToList();
-            DGridOrders.ItemsSource = Order;
+            _orders = GruzEntities.GetContext().Orders.ToList();
+            DGridOrders.ItemsSource = _orders;
 
             // Обновим DataGrid, чтобы изменения отобразились
             DGridOrders.Items.Refresh();
@@ -73,8 +73,8 @@ namespace LanteLor.Pages
             GruzEntities.GetContext().SaveChanges();
             MessageBox.Show("Вы успешно удалили записи!");
 
-            Order = GruzEntities.GetContext().Orders.ToList();
-            DGridOrders.ItemsSource = Order;
+            _orders = GruzEntities.GetContext().Orders.ToList();
+            DGridOrders.ItemsSource = _orders;
         }
 
         private void BtnEdit_Click(object sender, RoutedEventArgs e)
@@ -210,7 +210,7 @@ namespace LanteLor.Pages
                                     context.Orders.Remove(orderForDelete);
                                     if (context.SaveChanges() > 0)
                                     {
-                                        Order.Remove(SelectedOrder);
+                                        _orders.Remove(SelectedOrder);
                                         DGridOrders.Items.Refresh();
                                         SelectedOrder = null;
                                         MessageBox.Show("Заказ успешно удален из Orders!");

@@ -32,15 +32,15 @@ namespace LanteLor.Pages
 
         private void BtnDelete_Click(object sender, RoutedEventArgs e)
         {
-            var productsForRemoving = DGridDrivers.SelectedItems.Cast<Drivers>().ToList();
+            var driversForRemoving = DGridDrivers.SelectedItems.Cast<Drivers>().ToList();
 
-            if (MessageBox.Show($"Вы точно хотите удалить {productsForRemoving.Count} записей?", "Внимание!",
+            if (MessageBox.Show($"Вы точно хотите удалить {driversForRemoving.Count} записей?", "Внимание!",
                 MessageBoxButton.YesNo) == MessageBoxResult.No)
             {
                 return;
             }
 
-            GruzEntities.GetContext().Drivers.RemoveRange(productsForRemoving);
+            GruzEntities.GetContext().Drivers.RemoveRange(driversForRemoving);
             GruzEntities.GetContext().SaveChanges();
             MessageBox.Show("Вы успешно удалили записи!");
 

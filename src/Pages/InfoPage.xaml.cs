@@ -18,7 +18,7 @@ namespace LanteLor.Pages
         }
 
 
-        private void BtnLoL_Click(object sender, RoutedEventArgs e)
+        private void BtnOrder_Click(object sender, RoutedEventArgs e)
         {
             // Guests cannot order; OK goes to the login page, and Cancel leaves them here. The
             // clicked route is not carried forward.

@@ -29,16 +29,16 @@ namespace LanteLor.Pages
         public List<Cars> Carsbox { get; set; }
         private void bindcombo()
         {
-            using (GruzEntities sol = new GruzEntities())
+            using (GruzEntities db = new GruzEntities())
             {
-                Marsh = sol.Marshruts.ToList();
+                Marsh = db.Marshruts.ToList();
                 DataContext = Marsh;
             }
         }
-        public OrderPage(Orders or)
+        public OrderPage(Orders order)
         {
             InitializeComponent();
-            _currentOrders = or;
+            _currentOrders = order;
             bindcombo();
             DataContext = _currentOrders;
             DataContext = new ViewModel();
@@ -60,18 +60,18 @@ namespace LanteLor.Pages
             {
                 string userId = userid.Text; 
                 string userEmail = useremail.Text;
-                var SelectedMarshrutName = marshrutname.SelectedValue; 
-                int orderwe = string.IsNullOrWhiteSpace(orderweight.Text) ? 0 : Convert.ToInt32(orderweight.Text);
+                var selectedMarshrutValue = marshrutname.SelectedValue; 
+                int weightValue = string.IsNullOrWhiteSpace(orderweight.Text) ? 0 : Convert.ToInt32(orderweight.Text);
                 string cars = "";
-                if (orderwe == 1)
+                if (weightValue == 1)
                 {
                     cars = "Газель";
                 }
-                if (orderwe == 2)
+                if (weightValue == 2)
                 {
                     cars = "Фермер";
                 }
-                if (orderwe == 3)
+                if (weightValue == 3)
                 {
                     cars = "Грузовик";
                 }
@@ -85,17 +85,17 @@ namespace LanteLor.Pages
                 {
                     using (var db = new GruzEntities())
                     {
-                        int selectedMarshrutId = Convert.ToInt32(SelectedMarshrutName);
-                        Marshruts expenses = db.Marshruts.FirstOrDefault(m => m.id == selectedMarshrutId);
+                        int selectedMarshrutId = Convert.ToInt32(selectedMarshrutValue);
+                        Marshruts selectedMarshrut = db.Marshruts.FirstOrDefault(m => m.id == selectedMarshrutId);
                         Orders newRecord = new Orders()
                         {
                             AuthUserId = Convert.ToInt32(userId),
                             email = userEmail,
                             marshrutId = selectedMarshrutId, 
-                            weight = orderwe, 
+                            weight = weightValue, 
                             carname = cars,
                             date = selectedDate.Value, 
-                            sum = expenses.price 
+                            sum = selectedMarshrut.price 
                         };  
                         db.Orders.Add(newRecord);  
                         if (db.SaveChanges() > 0)

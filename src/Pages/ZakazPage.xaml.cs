@@ -233,15 +233,15 @@ namespace LanteLor.Pages
         {
             // Deletes the grid's selected rows, not just the row whose button was clicked; with no
             // selection the count is 0.
-            var deletecl = DGridZakaz.SelectedItems.Cast<Rabota>().ToList();
+            var rabotaForRemoving = DGridZakaz.SelectedItems.Cast<Rabota>().ToList();
             // Any answer except No goes on with the delete.
-            if (MessageBox.Show($"Вы точно хотите удалить {deletecl.Count} записей?", "ВНимание!", MessageBoxButton.YesNo) == MessageBoxResult.No)
+            if (MessageBox.Show($"Вы точно хотите удалить {rabotaForRemoving.Count} записей?", "ВНимание!", MessageBoxButton.YesNo) == MessageBoxResult.No)
             {
                 return;
             }
             // The entities came from the same shared context, so RemoveRange can mark them for
             // deletion without attaching them.
-            GruzEntities.GetContext().Rabota.RemoveRange(deletecl);
+            GruzEntities.GetContext().Rabota.RemoveRange(rabotaForRemoving);
             GruzEntities.GetContext().SaveChanges();
             MessageBox.Show("Вы успешно удалили записи!");
             // The list and the total are reloaded through the date filter still shown in the

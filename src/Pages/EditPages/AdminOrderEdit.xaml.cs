@@ -32,10 +32,10 @@ namespace LanteLor.Pages.EditPages
             comboclient.ItemsSource = GruzEntities.GetContext().AuthUser.ToList();
             marshBox.ItemsSource = GruzEntities.GetContext().Marshruts.ToList();
         }
-        public AdminOrderEdit(Orders or)
+        public AdminOrderEdit(Orders order)
         {
             InitializeComponent();
-            _currentZakaz = or;
+            _currentZakaz = order;
             DataContext = _currentZakaz;
             comboclient.ItemsSource = GruzEntities.GetContext().AuthUser.ToList();
             marshBox.ItemsSource = GruzEntities.GetContext().Marshruts.ToList();

@@ -23,10 +23,10 @@ namespace LanteLor.Pages.EditPages
             _currentClient = new Drivers();
             this.DataContext = _currentClient;
         }
-        public ClientEditPage(Drivers cl)
+        public ClientEditPage(Drivers driver)
         {
             InitializeComponent();
-            _currentClient = cl;
+            _currentClient = driver;
             this.DataContext = _currentClient;
         }
 

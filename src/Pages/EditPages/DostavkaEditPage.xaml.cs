@@ -23,10 +23,10 @@ namespace LanteLor.Pages.EditPages
             _currentDostavka = new Marshruts();
             this.DataContext = _currentDostavka;
         }
-        public DostavkaEditPage(Marshruts sv)
+        public DostavkaEditPage(Marshruts marshrut)
         {
             InitializeComponent();
-            _currentDostavka = sv;
+            _currentDostavka = marshrut;
             this.DataContext = _currentDostavka;
         }
 

@@ -19,10 +19,10 @@ namespace LanteLor.Pages.EditPages
             _currentOtchet = new Otchet();
             DataContext = _currentOtchet;
         }
-        public OtchetEditPage(Otchet zz)
+        public OtchetEditPage(Otchet otchet)
         {
             InitializeComponent();
-            _currentOtchet = zz;
+            _currentOtchet = otchet;
             DataContext = _currentOtchet;
 
         }
@@ -47,13 +47,13 @@ namespace LanteLor.Pages.EditPages
             {
                 GruzEntities.GetContext().SaveChanges();
             }
-            catch (Exception s)
+            catch (Exception ex)
             {
                 // The page stays, so the user can correct the data and save again. What this save
                 // added is taken back out of the shared context, so that it breaks no later save.
                 if (_currentOtchet.id == 0)
                     GruzEntities.GetContext().Entry(_currentOtchet).State = EntityState.Detached;
-                MessageBox.Show(s.Message);
+                MessageBox.Show(ex.Message);
                 return;
             }
             MessageBox.Show("Вы успешно добавили/изменили данные");

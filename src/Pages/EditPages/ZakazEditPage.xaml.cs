@@ -34,10 +34,10 @@ namespace LanteLor.Pages.EditPages
 
 
         }
-        public ZakazEditPage(Rabota zz)
+        public ZakazEditPage(Rabota rabota)
         {
             InitializeComponent();
-            _currentZakaz = zz;
+            _currentZakaz = rabota;
             DataContext = _currentZakaz;
             combomarsh.ItemsSource = GruzEntities.GetContext().Marshruts.ToList();
             combodriver.ItemsSource = GruzEntities.GetContext().Drivers.ToList();
@@ -77,14 +77,14 @@ namespace LanteLor.Pages.EditPages
                 GruzEntities.GetContext().HistoryOperation.Add(_currentOperation);
                 GruzEntities.GetContext().SaveChanges();
             }
-            catch (Exception s)
+            catch (Exception ex)
             {
                 // The page stays, so the user can correct the data and save again. What this save
                 // added is taken back out of the shared context, so that it breaks no later save.
                 if (_currentZakaz.id == 0)
                     GruzEntities.GetContext().Entry(_currentZakaz).State = EntityState.Detached;
                 GruzEntities.GetContext().Entry(_currentOperation).State = EntityState.Detached;
-                MessageBox.Show(s.Message);
+                MessageBox.Show(ex.Message);
                 return;
             }
             MessageBox.Show("Вы успешно добавили/изменили данные");
